@@ -87,9 +87,8 @@ public class GameOver : MonoBehaviour
             Next.GetComponent<Button>().interactable = true;
         }
         _Total_Earning.text = PlayerPrefs.GetInt("TotalEarning").ToString();
-        // This overwrites the "0" set on a crash, so the stored episode earning is shown either
-        // way.
-        Earning.text = PlayerPrefs.GetInt("Earning").ToString();
+        if (PlayerPrefs.GetString("GameOver") != "Crashed")
+            Earning.text = PlayerPrefs.GetInt("Earning").ToString();
         // Both branches increment the counter the same way.
         if (PlayerPrefs.GetInt("unityAd") % 3 == 0)
         {

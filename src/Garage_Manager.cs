@@ -95,6 +95,7 @@ public class Garage_Manager : MonoBehaviour
 
         // The 500 reward is granted whether or not an ad was actually shown.
         PlayerPrefs.SetInt("TotalEarning", PlayerPrefs.GetInt("TotalEarning") + 500);
+        _TotalEarning.text = PlayerPrefs.GetInt("TotalEarning").ToString();
     }
 
     public void N()

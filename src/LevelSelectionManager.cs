@@ -61,7 +61,7 @@ public class LevelSelectionManager : MonoBehaviour
         _Loading.SetActive(true);
         // Takes the last i from 1 up whose digits occur in the name, so "Episode12" yields 12
         // rather than 1; child 0 is never matched here.
-        for (int i = 1; i < _Episode_Container.transform.childCount; i++)
+        for (int i = 1; i <= _Episode_Container.transform.childCount; i++)
         {
             if (Episode_Name.Contains(i.ToString()))
             {
