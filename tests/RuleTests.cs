@@ -22,26 +22,18 @@ public class RuleTests : Play
         Assert.Equal(episode, PlayerPrefs.GetInt("CurrentEpisode"));
     }
 
-    [Fact]
-    public void ReplayOpensNextWithoutUnlocking()
+    /// <summary>A replay opens Next without unlocking; nothing unlocks past 20.</summary>
+    [Theory]
+    [InlineData(3, "Episode1", true)]
+    [InlineData(20, "Episode20", false)]
+    public void OnlyTheHighestUnlockedEpisodeUnlocksAnother(int unlocked, string button, bool nextOpen)
     {
-        Unlocked(3);
-        Do("click Episode1", "wait 1");
+        Unlocked(unlocked);
+        Do("click " + button, "wait 1");
         Do(PickUp);
         Do(DropOff);
-        Assert.Equal(3, PlayerPrefs.GetInt("UnlockedEpisodes"));
-        Assert.True(Open("Next"));
-    }
-
-    [Fact]
-    public void NothingUnlocksPastTwenty()
-    {
-        Unlocked(20);
-        Do("click Episode20", "wait 1");
-        Do(PickUp);
-        Do(DropOff);
-        Assert.Equal(20, PlayerPrefs.GetInt("UnlockedEpisodes"));
-        Assert.False(Open("Next"));
+        Assert.Equal(unlocked, PlayerPrefs.GetInt("UnlockedEpisodes"));
+        Assert.Equal(nextOpen, Open("Next"));
     }
 
     [Fact]
