@@ -53,6 +53,11 @@ public class GameManager : MonoBehaviour
         FindObjectOfType<LookTar>()._Tar = _Pickup_Stops.transform.GetChild(_Station_Pickup_Flag).transform.GetChild(3).transform;
     }
 
+    private void OnDestroy()
+    {
+        interstitial.Destroy();
+    }
+
     public void Set_Drop_Stop()
     {
         UnityEngine.Random.seed = UnityEngine.Random.Range(15, 255);

@@ -100,6 +100,11 @@ public class GameOver : MonoBehaviour
         }
     }
 
+    private void OnDestroy()
+    {
+        interstitial.Destroy();
+    }
+
     public void Menu()
     {
         Loading.SetActive(true);

@@ -62,6 +62,11 @@ public class Garage_Manager : MonoBehaviour
         Bought_Or_Not_Check();
     }
 
+    private void OnDestroy()
+    {
+        interstitial.Destroy();
+    }
+
     // Update is called once per frame
     private void Update()
     {

@@ -28,6 +28,11 @@ public class LevelSelectionManager : MonoBehaviour
         Set_Episodes_Interactable();
     }
 
+    private void OnDestroy()
+    {
+        interstitial.Destroy();
+    }
+
     // Update is called once per frame
     private void Update()
     {

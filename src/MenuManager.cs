@@ -27,6 +27,11 @@ public class MenuManager : MonoBehaviour
         Chartboost.cacheInterstitial(CBLocation.Default);
     }
 
+    private void OnDestroy()
+    {
+        interstitial.Destroy();
+    }
+
     // Update is called once per frame
     private void Update()
     {

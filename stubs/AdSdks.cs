@@ -13,7 +13,7 @@ namespace GoogleMobileAds.Api
         }
     }
 
-    /// <summary>Loaded after LoadAd; shows once per load.</summary>
+    /// <summary>Loaded after LoadAd; shows once per load; Destroy releases it.</summary>
     public class InterstitialAd
     {
         private bool loaded;
@@ -32,6 +32,8 @@ namespace GoogleMobileAds.Api
                 Engine.Print("AdMob interstitial shown");
             loaded = false;
         }
+
+        public void Destroy() => loaded = false;
     }
 }
 

@@ -299,6 +299,8 @@ namespace UnityEngine
 
         public static void Load(string scene)
         {
+            foreach (var b in Behaviours().Where(b => b.awoken))
+                b.Call("OnDestroy");
             Objects.Clear();
             routines.Clear();
             Scene = scene;
