@@ -166,7 +166,7 @@ public class ParkingManager : MonoBehaviour
     {
         yield return new WaitForSeconds(3f);
         CAR.transform.GetChild(2).gameObject.SetActive(true);
-        StopCoroutine("Collide_Close");
+        StopCoroutine("Collider_Close");
     }
 
     private IEnumerator Anim_play()
@@ -178,7 +178,7 @@ public class ParkingManager : MonoBehaviour
         Steer.gameObject.SetActive(false);
         Map.gameObject.SetActive(false);
         AP.transform.GetComponent<Animation>().Play();
-        StopCoroutine("Anim");
+        StopCoroutine("Anim_play");
     }
 
     private IEnumerator Complete()
