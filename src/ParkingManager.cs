@@ -40,9 +40,6 @@ public class ParkingManager : MonoBehaviour
     private GameObject CAR;
 
     private TimeScript TimeIncrement;
-    /// <summary>
-    /// Index of the sibling that walks forward while boarding or leaving.
-    /// </summary>
     private float t = 50f;
 
     // Use this for initialization
