@@ -64,7 +64,6 @@ public class GameManager : MonoBehaviour
         // Drop stop is child 0 or 1; child 5 of each is the arrow target.
         _Station_Drop_Flag = UnityEngine.Random.Range(0, 2);
         _Drop_Stops.transform.GetChild(_Station_Drop_Flag).gameObject.SetActive(true);
-        _Drop_Stops.transform.GetChild(_Station_Drop_Flag).gameObject.SetActive(true);
         FindObjectOfType<LookTar>()._Tar = _Drop_Stops.transform.GetChild(_Station_Drop_Flag).transform.GetChild(5).transform;
     }
 
