@@ -2,11 +2,11 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One short test for each job in jobs.md, played from the Menu.</summary>
+/// <summary>One short test for each thing the player can do, played from the Menu.</summary>
 public class JobTests : Play
 {
     [Fact]
-    public void Job01_PlayShowsLoadingThenGarage()
+    public void PlayShowsLoadingThenGarage()
     {
         NewGame(new[] { "click Play" });
         Assert.True(Shown("Loading"));
@@ -15,21 +15,21 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job02_MoreGamesAndPrivacyOpenTheirPages()
+    public void MoreGamesAndPrivacyOpenTheirPages()
     {
         Assert.Contains("opens https://play.google.com/store/apps/developer?id=Example%20Studio&hl=en", NewGame(new[] { "click More Games" }));
         Assert.Contains("opens http://studio-privacy.example/", Do("click Privacy"));
     }
 
     [Fact]
-    public void Job03_QuitEndsTheGame()
+    public void QuitEndsTheGame()
     {
         NewGame(new[] { "click Quit" });
         Assert.True(Engine.Quitted);
     }
 
     [Fact]
-    public void Job04_EachScreenShowsOneInterstitialAVisit()
+    public void EachScreenShowsOneInterstitialAVisit()
     {
         Assert.Contains("AdMob interstitial shown", NewGame());
         Assert.DoesNotContain("shown", Do("wait 1"));
@@ -44,7 +44,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job05_GaragePricesAndSteps()
+    public void GaragePricesAndSteps()
     {
         NewGame(ToGarage);
         Assert.Equal(3000, PlayerPrefs.GetInt("CostAutoMobile1"));
@@ -62,7 +62,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job06_BuyTakesThePriceOrDoesNothing()
+    public void BuyTakesThePriceOrDoesNothing()
     {
         NewGame(ToGarage, new[] { "click N", "click Buy" });
         Assert.True(Shown("Buy"));
@@ -76,7 +76,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job07_WatchAddsFiveHundred()
+    public void WatchAddsFiveHundred()
     {
         NewGame(ToGarage, new[] { "click Watch" });
         Assert.Equal(500, PlayerPrefs.GetInt("TotalEarning"));
@@ -84,7 +84,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job08_NextKeepsTheVehicleBackGoesToMenu()
+    public void NextKeepsTheVehicleBackGoesToMenu()
     {
         NewGame(ToGarage, Enumerable.Repeat("click Watch", 6).ToArray(), new[] { "click N", "click Buy", "click Next", "wait 1" });
         Assert.Equal(1, PlayerPrefs.GetInt("Auto"));
@@ -94,7 +94,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job09_EpisodeSelection()
+    public void EpisodeSelection()
     {
         NewGame(ToSelection);
         Assert.True(Open("Episode1"));
@@ -107,7 +107,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job10_EpisodeStart()
+    public void EpisodeStart()
     {
         NewGame(ToEpisode);
         var spawns = Enumerable.Range(0, 5).Select(i => Find<Transform>("Spawn" + i).position);
@@ -123,7 +123,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job11_PickUp()
+    public void PickUpBoardsThePassengerThenSetsADrop()
     {
         NewGame(ToEpisode, new[] { "enter Parking Passenger" });
         var stop = Assert.Single(ActiveStops("_Pickup_Stops"));
@@ -146,7 +146,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job12_DropCompletesTheEpisode()
+    public void DropCompletesTheEpisode()
     {
         NewGame(ToEpisode, PickUp, new[] { "enter ParkingDrop Underside", "wait 8.9" });
         Assert.Equal("Episode1", Engine.Scene);
@@ -158,7 +158,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job13_CrashFails()
+    public void CrashFails()
     {
         NewGame(ToEpisode, PickUp, new[] { "enter LimitOut Underside", "wait 0.1" });
         Assert.True(Shown("Episode Failed"));
@@ -167,7 +167,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job14_TimeOutFails()
+    public void TimeOutFails()
     {
         NewGame(ToEpisode, new[] { "wait 58" });
         Assert.Equal("Episode1", Engine.Scene);
@@ -176,7 +176,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job15_Pause()
+    public void Pause()
     {
         NewGame(ToEpisode, new[] { "click Pause" });
         Assert.True(Shown("Pause Screen"));
@@ -195,7 +195,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job16_ResultsUnlockAndLeadOn()
+    public void ResultsUnlockAndLeadOn()
     {
         NewGame(ToEpisode, PickUp, DropOff);
         Assert.Equal(2, PlayerPrefs.GetInt("UnlockedEpisodes"));
@@ -211,7 +211,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Job17_VehicleBrowser()
+    public void VehicleBrowser()
     {
         NewGame(ToGarage, new[] { "click Browser P" });
         Assert.Contains("Browser_Container shows AutoMobile1", Do("click Browser N"));

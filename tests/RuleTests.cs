@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules and branches that the jobs rest on.</summary>
+/// <summary>The rules and branches that the player's actions rest on.</summary>
 public class RuleTests : Play
 {
     /// <summary>A saved game with this many episodes unlocked, at the episode selection.</summary>
